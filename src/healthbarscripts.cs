@@ -59,7 +59,8 @@ public class healthbarscripts : MonoBehaviour {
 
 		if (bosshealth <= 0.0f) {
 			if (GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<camerascript> ().bossphase == 3) {
-				GameObject.FindGameObjectWithTag ("head").GetComponent<headscript> ().dead = true;
+				// In phase 3 headscript retags the head "enemy" and the body is hidden.
+				GameObject.FindGameObjectWithTag ("enemy").GetComponent<headscript> ().dead = true;
 			} else {
 				GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<camerascript> ().bossphase = GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<camerascript> ().bossphase + 1;
 				bosshealth = 50.0f;
