@@ -140,7 +140,7 @@ public static class Arena
         body.AddComponent<enemyscript>();
 
         GameObject right = Fist("right", -12f, attacks, out GameObject righthand);
-        righthand.GetComponent<Animator>().AddClip("smash", (0.4f, "startsmash"), (0.44f, "smashed"), (0.8f, "endsmash"));
+        righthand.GetComponent<Animator>().AddClip("smash", (0.4f, "startsmash"), (0.42f, "smashed"), (0.8f, "endsmash"));
         righthand.AddComponent<rightfistfunctions>();
         rightfistscript rs = right.AddComponent<rightfistscript>();
         rs.hand = righthand;
@@ -153,7 +153,7 @@ public static class Arena
         rs.projspawnpos = Make("right projspawnpos", null, new Vector3(0f, 0f, 2f), right.transform).transform;
 
         GameObject left = Fist("left", 12f, attacks, out GameObject lefthand);
-        lefthand.GetComponent<Animator>().AddClip("smash", (0.4f, "startcharge"), (0.4f, "endcharge"), (0.4f, "startsmash"), (0.44f, "smashed"), (0.8f, "endsmash"));
+        lefthand.GetComponent<Animator>().AddClip("smash", (0.4f, "startcharge"), (0.4f, "endcharge"), (0.4f, "startsmash"), (0.42f, "smashed"), (0.8f, "endsmash"));
         lefthand.AddComponent<leftfistfunctionsscript>();
         leftfistscript ls = left.AddComponent<leftfistscript>();
         ls.hand = lefthand;
@@ -200,7 +200,7 @@ public static class Arena
         Ball(go, 0.5f, true);
         projectilescript p = go.AddComponent<projectilescript>();
         p.speed = 40f;
-        p.timealive = 3f;
+        p.timealive = 1f;
         p.explosion = explosion;
         p.explosionpos = Make("explosionpos", null, new Vector3(0f, 0f, 0.5f), go.transform).transform;
         return go;
