@@ -182,7 +182,9 @@ namespace UnityEngine
             frame = 0;
             Time.time = 0f;
             HasQuit = false;
-            Hold(new string[0]);
+            held.Clear();
+            downAt.Clear();
+            upAt.Clear();
         }
 
         internal static void Clear()
