@@ -73,9 +73,10 @@ namespace UnityEngine
         }
 
         // Calls the method on every script of the object that has it, private ones too.
-        public void SendMessage(string methodName)
+        public void SendMessage(string methodName, object value = null)
         {
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray()) Engine.Call(b, methodName);
+            object[] args = value == null ? new object[0] : new[] { value };
+            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray()) Engine.Call(b, methodName, args);
         }
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);

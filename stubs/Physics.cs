@@ -77,15 +77,9 @@ namespace UnityEngine
             }
             foreach (var (a, b) in met.Distinct())
             {
-                Send(a, b);
-                Send(b, a);
+                a.SendMessage("OnCollisionEnter", new Collision { gameObject = b });
+                b.SendMessage("OnCollisionEnter", new Collision { gameObject = a });
             }
-        }
-
-        static void Send(GameObject to, GameObject other)
-        {
-            foreach (MonoBehaviour s in to.components.OfType<MonoBehaviour>().ToArray())
-                Engine.Call(s, "OnCollisionEnter", new Collision { gameObject = other });
         }
 
         // The part (0..1) of the path after which a sphere moving from start first reaches the given
