@@ -102,11 +102,13 @@ public class finalphasescript : MonoBehaviour {
 					}
 				}else {
 					// With both stages done, the timers stay 2 s ahead, the head returns to its
-					// hittable layer and shoot fires every frame until resetactions zeroes the
-					// counters.
+					// hittable layer and its own colour, and shoot fires every frame until
+					// resetactions zeroes the counters.
 					nextspawn = Time.time + 2.0f;
 					nexthandspawn = Time.time + 2.0f;
 					head.layer = LayerMask.NameToLayer ("monsterhead");
+					if (head.GetComponent<SpriteRenderer> ().color == inivisible)
+						head.GetComponent<SpriteRenderer> ().color = origcolour;
 					head.GetComponent<Animator> ().SetTrigger ("shoot");
 				}
 			}
