@@ -393,7 +393,8 @@ public class playerscript : MonoBehaviour
                     anim.SetBool("moving", false);
                 }
                 sidedashforce = 35.6f;
-                transform.RotateAround(enemy.transform.position, new Vector3(0, -1.0f * direction.x * Time.deltaTime, 0), 0.21f);
+                if (enemy != null)
+                    transform.RotateAround(enemy.transform.position, new Vector3(0, -1.0f * direction.x * Time.deltaTime, 0), 0.21f);
             }
         }
 
@@ -511,7 +512,8 @@ public class playerscript : MonoBehaviour
                     anim.SetBool("moving", false);
                 }
                 sidedashforce = 35.6f;
-                transform.RotateAround(enemy.transform.position, new Vector3(0, -1.0f * direction.x * Time.deltaTime, 0), 0.21f);
+                if (enemy != null)
+                    transform.RotateAround(enemy.transform.position, new Vector3(0, -1.0f * direction.x * Time.deltaTime, 0), 0.21f);
             }
         }
         else
