@@ -20,8 +20,8 @@ public class arrowdustcloudscript : MonoBehaviour {
 
 		// Using the cloud's own height keeps LookAt to a turn about the vertical axis, with no
 		// tilt.
-		Vector3 targetPostition = new Vector3(player.transform.position.x, this.transform.position.y, player.transform.position.z);	
-		this.transform.LookAt(targetPostition);
+		Vector3 targetPosition = new Vector3(player.transform.position.x, this.transform.position.y, player.transform.position.z);	
+		this.transform.LookAt(targetPosition);
 
 	}
 

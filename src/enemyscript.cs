@@ -23,8 +23,8 @@ public class enemyscript : MonoBehaviour {
 
 		if (lookatplayer) {
 
-			Vector3 targetPostition = new Vector3(player.transform.position.x, this.transform.position.y, player.transform.position.z);	
-			this.transform.LookAt(targetPostition);
+			Vector3 targetPosition = new Vector3(player.transform.position.x, this.transform.position.y, player.transform.position.z);	
+			this.transform.LookAt(targetPosition);
 		}
 
 	}

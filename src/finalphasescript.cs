@@ -96,8 +96,8 @@ public class finalphasescript : MonoBehaviour {
 						numberofhandprojspawns ++;
 						GameObject projhand = Instantiate (handproj, new Vector3(player.transform.position.x, 0.0f, player.transform.position.z), Quaternion.identity) as GameObject;
 
-						Vector3 targetPostition = new Vector3(head.transform.position.x, projhand.transform.position.y, head.transform.position.z);	
-						projhand.transform.LookAt(targetPostition);
+						Vector3 targetPosition = new Vector3(head.transform.position.x, projhand.transform.position.y, head.transform.position.z);	
+						projhand.transform.LookAt(targetPosition);
 						nexthandspawn = Time.time + handspawnrate;
 					}
 				}else {

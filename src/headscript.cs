@@ -22,7 +22,7 @@ public class headscript : MonoBehaviour {
 	public bool lookatplayer;
 
 	private float speed;
-	private Vector3 targetPostition;
+	private Vector3 targetPosition;
 
 	private int numberofshotstaken;
 
@@ -63,8 +63,8 @@ public class headscript : MonoBehaviour {
 		} 
 
 		if (lookatplayer) {
-			targetPostition = new Vector3 (player.transform.position.x, this.transform.position.y, player.transform.position.z);
-			this.transform.LookAt (targetPostition);
+			targetPosition = new Vector3 (player.transform.position.x, this.transform.position.y, player.transform.position.z);
+			this.transform.LookAt (targetPosition);
 		}
 
 		if(GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<camerascript>().bossphase == 3){
@@ -97,9 +97,9 @@ public class headscript : MonoBehaviour {
 	void launchheadproj(){
 
 		GameObject projhand = Instantiate (headproj, this.transform.position, Quaternion.identity) as GameObject;
-		// Aims at targetPostition from the last frame the head tracked the player, not at a fresh
+		// Aims at targetPosition from the last frame the head tracked the player, not at a fresh
 		// player position.
-		projhand.transform.LookAt(targetPostition);
+		projhand.transform.LookAt(targetPosition);
 		soundmanagerscript.playsound ("bossfaceproj");
 
 	}	

@@ -128,8 +128,8 @@ public class leftfistscript : MonoBehaviour {
 			hand.GetComponent<Animator>().SetBool("raisehand", false);
 			player = GameObject.FindGameObjectWithTag ("Player");
 			hand.GetComponent<SpriteRenderer>().sprite = shoothand;
-			Vector3 targetPostition = new Vector3 (player.transform.position.x, this.transform.position.y, player.transform.position.z);
-			transform.LookAt (targetPostition);
+			Vector3 targetPosition = new Vector3 (player.transform.position.x, this.transform.position.y, player.transform.position.z);
+			transform.LookAt (targetPosition);
 
 			if (Time.time > nextmove) {
 				// Swaps stations every 3.7 s and moves toward the chosen one at 30 units/s.
