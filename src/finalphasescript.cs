@@ -29,7 +29,7 @@ public class finalphasescript : MonoBehaviour {
 	private int numberofbulletspawns;
 	private int numberofhandprojspawns;
 
-	private Color inivisible;
+	private Color invisible;
 	private Color origcolour;
 
 	// Use this for initialization
@@ -47,7 +47,7 @@ public class finalphasescript : MonoBehaviour {
 		player = GameObject.FindGameObjectWithTag ("Player");
 
 		origcolour = head.GetComponent<SpriteRenderer> ().color;
-		inivisible = new Color (head.GetComponent<SpriteRenderer> ().color.r, head.GetComponent<SpriteRenderer> ().color.g, head.GetComponent<SpriteRenderer> ().color.b, 0.387f);
+		invisible = new Color (head.GetComponent<SpriteRenderer> ().color.r, head.GetComponent<SpriteRenderer> ().color.g, head.GetComponent<SpriteRenderer> ().color.b, 0.387f);
 	}
 	
 	// Update is called once per frame
@@ -88,7 +88,7 @@ public class finalphasescript : MonoBehaviour {
 					} 
 						
 				} else if (numberofhandprojspawns < 5) {
-					head.GetComponent<SpriteRenderer> ().color = inivisible;
+					head.GetComponent<SpriteRenderer> ().color = invisible;
 					head.layer = LayerMask.NameToLayer ("monsterheadinvisible");
 					// Five hands come 1.3 s apart, each placed at the player's ground position and
 					// turned toward the head.
@@ -107,7 +107,7 @@ public class finalphasescript : MonoBehaviour {
 					nextspawn = Time.time + 2.0f;
 					nexthandspawn = Time.time + 2.0f;
 					head.layer = LayerMask.NameToLayer ("monsterhead");
-					if (head.GetComponent<SpriteRenderer> ().color == inivisible)
+					if (head.GetComponent<SpriteRenderer> ().color == invisible)
 						head.GetComponent<SpriteRenderer> ().color = origcolour;
 					head.GetComponent<Animator> ().SetTrigger ("shoot");
 				}
