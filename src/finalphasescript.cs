@@ -78,9 +78,9 @@ public class finalphasescript : MonoBehaviour {
 					nexthandspawn = Time.time + 2.0f;
 
 					if (Time.time > nextspawn) {
-						GameObject obj = Instantiate (projectile, spawnpos.position, Quaternion.identity) as GameObject;
+						GameObject obj = Instantiate (projectile, spawnpos.position, Quaternion.identity);
 						obj.GetComponent<projectilescript> ().speed = 67.0f;
-						GameObject obj1 = Instantiate (projectile, spawnpos1.position, Quaternion.identity) as GameObject;
+						GameObject obj1 = Instantiate (projectile, spawnpos1.position, Quaternion.identity);
 						obj1.GetComponent<projectilescript> ().speed = 67.0f;
 						numberofbulletspawns++;
 						nextspawn = Time.time + spawnrate;
@@ -94,7 +94,7 @@ public class finalphasescript : MonoBehaviour {
 					// turned toward the head.
 					if(Time.time > nexthandspawn){
 						numberofhandprojspawns ++;
-						GameObject projhand = Instantiate (handproj, new Vector3(player.transform.position.x, 0.0f, player.transform.position.z), Quaternion.identity) as GameObject;
+						GameObject projhand = Instantiate (handproj, new Vector3(player.transform.position.x, 0.0f, player.transform.position.z), Quaternion.identity);
 
 						Vector3 targetPosition = new Vector3(head.transform.position.x, projhand.transform.position.y, head.transform.position.z);	
 						projhand.transform.LookAt(targetPosition);

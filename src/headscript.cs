@@ -96,7 +96,7 @@ public class headscript : MonoBehaviour {
 
 	void launchheadproj(){
 
-		GameObject projhand = Instantiate (headproj, this.transform.position, Quaternion.identity) as GameObject;
+		GameObject projhand = Instantiate (headproj, this.transform.position, Quaternion.identity);
 		// Aims at targetPosition from the last frame the head tracked the player, not at a fresh
 		// player position.
 		projhand.transform.LookAt(targetPosition);
