@@ -144,9 +144,7 @@ public class rightfistscript : MonoBehaviour
             if (Time.time > nextspawn)
             {
 
-                GameObject spawnedobj;
-
-                spawnedobj = Instantiate(projectile, projspawnpos.position, Quaternion.identity);
+                Instantiate(projectile, projspawnpos.position, Quaternion.identity);
                 nextspawn = Time.time + spawnrate;
                 soundmanagerscript.playsound("bossproj");
             }
