@@ -78,10 +78,10 @@ public class finalphasescript : MonoBehaviour {
 					nexthandspawn = Time.time + 2.0f;
 
 					if (Time.time > nextspawn) {
-						GameObject obj = Instantiate (projectile, spawnpos.position, Quaternion.identity);
-						obj.GetComponent<projectilescript> ().speed = 67.0f;
-						GameObject obj1 = Instantiate (projectile, spawnpos1.position, Quaternion.identity);
-						obj1.GetComponent<projectilescript> ().speed = 67.0f;
+						GameObject spawnedproj = Instantiate (projectile, spawnpos.position, Quaternion.identity);
+						spawnedproj.GetComponent<projectilescript> ().speed = 67.0f;
+						GameObject spawnedproj1 = Instantiate (projectile, spawnpos1.position, Quaternion.identity);
+						spawnedproj1.GetComponent<projectilescript> ().speed = 67.0f;
 						numberofbulletspawns++;
 						nextspawn = Time.time + spawnrate;
 						soundmanagerscript.playsound ("bossproj");

@@ -96,10 +96,10 @@ public class headscript : MonoBehaviour {
 
 	void launchheadproj(){
 
-		GameObject projhand = Instantiate (headproj, this.transform.position, Quaternion.identity);
+		GameObject spawnedheadproj = Instantiate (headproj, this.transform.position, Quaternion.identity);
 		// Aims at targetPosition from the last frame the head tracked the player, not at a fresh
 		// player position.
-		projhand.transform.LookAt(targetPosition);
+		spawnedheadproj.transform.LookAt(targetPosition);
 		soundmanagerscript.playsound ("bossfaceproj");
 
 	}	
